@@ -1,0 +1,137 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class NavigatorRighteye : MonoBehaviour
+{
+    public NavigatorRighteye()
+    {
+        Size = 400;
+        Distance = 100f;
+        PositionOffset = new Vector2(0f, 0f);
+        Radious = 150f;
+        Swidth = 1280;
+        Sheight = 800;
+    }
+    public virtual void Start()
+    {
+        // At 1280x800 the centre is (960, 400), the middle of the right half.
+        inposition.x = Swidth * 0.75f;
+        inposition.y = Sheight / 2;
+    }
+
+    public virtual void Update()
+    {
+    }
+    /// <summary>
+    /// Returns a point on the ring edge. The x/z offset from this object sets only the direction,
+    /// and Radious sets the length. From inposition (960, 400), an offset of x 30, z 40 gives
+    /// (1050, 280).
+    /// </summary>
+    public virtual Vector2 ConvertToNavPosition(Vector3 pos)
+    {
+        Vector2 vector;
+        vector = default(Vector2);
+        vector.x = (
+            inposition.x + 
+            (pos.x - (transform.position.x))
+        );
+        // GUI y grows downward, so a larger world z gives a smaller y.
+        vector.y = (
+            inposition.y - 
+            (pos.z - (transform.position.z))
+        );
+        Vector2 vector2 = vector - inposition;
+        float s = Vector2.Distance(vector, inposition);
+        Vector2 toPos;
+        toPos = default(Vector2);
+        Vector2 vector3 = vector2.normalized;
+        toPos = (inposition + vector3 * Radious);
+        return toPos;
+    }
+    public virtual void DrawNav(GameObject[] enemylists, Texture2D navtexture)
+    {
+        for (int i = 0; i < enemylists.Length; i++)
+        {
+            Vector2 vector = ConvertToNavPosition(
+                enemylists[i].transform.position
+            );
+            GUI.DrawTexture(
+                new Rect(
+                    vector.x - (navtexture.width / 2), 
+                    vector.y - (navtexture.height / 2), 
+                    navtexture.width, 
+                    navtexture.height
+                ), navtexture
+            );
+        }
+    }
+
+    public static void AutoResize(int screenWidth, int screenHeight)
+    {
+        Vector2 vector = new Vector2(
+            (Screen.width / UnityBuiltins.parseFloat(screenWidth)),
+            (Screen.height / UnityBuiltins.parseFloat(screenHeight))
+        );
+        // Both axes scale by the width ratio, which keeps textures in proportion.
+        GUI.matrix = Matrix4x4.TRS(
+            Vector3.zero, Quaternion.identity, new Vector3(
+                vector.x, vector.x, 1f
+            )
+        );
+    }
+
+    public virtual void OnGUI()
+    {
+        AutoResize(Swidth, Sheight);
+        if (powerbar.game_Over) return;
+
+        GUI.DrawTexture(
+            new Rect(
+                Swidth * 0.75f  - NavBG.width / 2, 
+                (Sheight / 2) - (NavBG.height / 2), 
+                NavBG.width, NavBG.height
+            ), NavBG
+        );
+        GUI.DrawTexture(
+            new Rect(
+                Swidth * 0.75f - NavCompass.width / 2, 
+                (Sheight / 2) - (NavCompass.height / 2), 
+                NavCompass.width, NavCompass.height
+            ), NavCompass
+        );
+        Vector2 pivot = new Vector2(
+            (Screen.width * 0.75f),
+            (Screen.height / 2)
+        );
+        // This is set after the background and compass are drawn, so only the enemy markers turn.
+        GUIUtility.RotateAroundPivot(-transform.eulerAngles.y, pivot);
+        // Enemy
+        for (int i = 0; i < EnemyTag.Length; i++)
+        DrawNav(
+            GameObject.FindGameObjectsWithTag(EnemyTag[i]), Navtexture[i]
+        );
+    }
+
+    public virtual void Main()
+    {
+    }
+
+    private Vector2 inposition;
+    public float Size;
+    public float Distance;
+    /// <summary>
+    /// Indexed in step with EnemyTag, so it needs at least EnemyTag.Length entries.
+    /// </summary>
+    public Texture2D[] Navtexture;
+    public string[] EnemyTag;
+    public Texture2D NavCompass;
+    public Texture2D NavBG;
+    public Vector2 PositionOffset;
+    public float Radious;
+    public bool MapRotation;
+    public PowerBar powerbar;
+    public int Swidth;
+    public int Sheight;
+}
