@@ -218,6 +218,7 @@ public class WeaponScript : MonoBehaviour
 		defaultBobbingAmount = walkSway.bobbingAmount;
 		
 		camDefaultRotation = Camera.main.transform.localRotation;
+		camPos = camDefaultRotation;
 		
 
 		//aim
@@ -1263,7 +1264,8 @@ public class WeaponScript : MonoBehaviour
 	//recoil
 	public virtual void cameraRecoilDo()
 	{
-
+		// Eases the camera toward camPos, the kick the recoil coroutines set and take back.
+		Camera.main.transform.localRotation = Quaternion.Slerp(Camera.main.transform.localRotation, camPos, Time.deltaTime * CameraRecoil.smooth);
 	}
 
 
