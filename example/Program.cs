@@ -12,7 +12,13 @@ public static class Program
         Engine.Print = Console.WriteLine;
         Scenes.Register();
         Engine.UsePrefsFile("playerprefs.txt");
-        Engine.Load(args.Length > 0 ? Engine.scenes.FindIndex(s => s.name == args[0]) : 0);
+        int first = args.Length > 0 ? Engine.scenes.FindIndex(s => s.name == args[0]) : 0;
+        if (first < 0)
+        {
+            Console.WriteLine("no scene " + args[0] + "; the scenes: " + string.Join(", ", Engine.scenes.Select(s => s.name)));
+            return;
+        }
+        Engine.Load(first);
         Engine.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
