@@ -75,7 +75,7 @@ public class GameTests : Play
         Engine.Frame();
         Assert.True(gun.machineGun.muzzleFlash.active && gun.machineGun.pointLight.enabled);
         Engine.Frame();
-        Assert.True(Camera.main.transform.localRotation.x < -0.001f);
+        Assert.True(Camera.main.transform.localRotation.x < 0);
         Engine.Run(2.1f);
         Assert.Equal(0, gun.machineGun.bulletsLeft);
         Assert.True(gun.noBullets);

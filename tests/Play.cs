@@ -11,6 +11,7 @@ public abstract class Play
     {
         Engine.Reset();
         Scenes.Register();
+        Random.seed = 1;
     }
 
     protected static void Load(string scene)
