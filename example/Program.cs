@@ -39,8 +39,8 @@ public static class Program
             case "tilt/2" when numbers: Engine.Tilt(n[0], n[1]); return true;
             case "show/0": Show(); return true;
             case "prefs/0":
-                foreach (var p in Engine.prefs)
-                    Console.WriteLine(p.Key + "=" + (p.Value is string s ? "\"" + s + "\"" : p.Value));
+                foreach (string p in Engine.prefs)
+                    Console.WriteLine(p);
                 return true;
             case "touch/4" when Enum.TryParse(w[2], true, out TouchPhase phase) && !float.IsNaN(n[0] + n[2] + n[3]):
                 Engine.Touch((int)n[0], phase, n[2], n[3]);

@@ -21,7 +21,8 @@ namespace UnityEngine
         public static Action<string> Print = delegate { };
         public static Vector2? click;
         public static string prefsFile;
-        public static IReadOnlyDictionary<string, object> prefs => PlayerPrefs.values;
+        // The saved preferences as the file keeps them: NAME=NUMBER or NAME="TEXT", a line each.
+        public static IEnumerable<string> prefs => PlayerPrefs.values.Select(p => p.Key + "=" + (p.Value is string s ? "\"" + s + "\"" : p.Value));
 
         class Routine { public MonoBehaviour owner; public IEnumerator body; public double until; public int frame; }
         static readonly List<Routine> routines = new List<Routine>();
@@ -44,7 +45,7 @@ namespace UnityEngine
 
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
 
-        // Reads the preferences kept in a file: a line each, NAME=NUMBER or NAME="TEXT".
+        // Reads the preferences kept in a file, in the form of prefs.
         public static void UsePrefsFile(string path)
         {
             prefsFile = path;
@@ -63,7 +64,7 @@ namespace UnityEngine
         internal static void SavePrefs()
         {
             if (prefsFile != null)
-                File.WriteAllLines(prefsFile, PlayerPrefs.values.Select(p => p.Key + "=" + (p.Value is string s ? "\"" + s + "\"" : p.Value)));
+                File.WriteAllLines(prefsFile, prefs);
         }
 
         public static void Load(string name) => Load(scenes.FindIndex(s => s.name == name));
