@@ -23,7 +23,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
             if (!Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
-                Console.WriteLine("unknown command: " + line.Trim() + " (wait S, click X Y, key NAME, touch ID PHASE X Y, axis NAME VALUE, tilt PITCH YAW, show, prefs)");
+                Console.WriteLine("unknown command: " + line.Trim() + " (wait S, click X Y, key NAME, hold NAME, release NAME, touch ID PHASE X Y, axis NAME VALUE, tilt PITCH YAW, show, prefs)");
     }
 
     // Runs one command; false when it is empty or unknown.
@@ -35,7 +35,6 @@ public static class Program
         {
             case "wait/1" when n[0] >= 0: Engine.Run(n[0]); return true;
             case "click/2" when numbers: Engine.Click(n[0], n[1]); return true;
-            case "key/1": Engine.Key(w[1]); return true;
             case "tilt/2" when numbers: Engine.Tilt(n[0], n[1]); return true;
             case "show/0": Show(); return true;
             case "prefs/0":
@@ -46,7 +45,14 @@ public static class Program
                 Engine.Touch((int)n[0], phase, n[2], n[3]);
                 return true;
         }
-        // An axis name may have a space in it, as "Mouse X" has.
+        // A key or axis name may have a space in it, as "left shift" and "Mouse X" have.
+        string name = string.Join(" ", w.Skip(1));
+        switch (w.Length > 1 ? w[0] : "")
+        {
+            case "key": Engine.Key(name); return true;
+            case "hold": Engine.Hold(name); return true;
+            case "release": Engine.Release(name); return true;
+        }
         if (w.Length < 3 || w[0] != "axis" || float.IsNaN(n[^1]))
             return false;
         Engine.Axis(string.Join(" ", w[1..^1]), n[^1]);
