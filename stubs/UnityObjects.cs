@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         string ownName = "";
         internal bool destroyed;
-        public virtual string name { get => ownName; set => ownName = value; }
+        public string name { get => ownName; set => ownName = value; }
         public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
         // Clones the whole object of original with its children and components; references
@@ -85,10 +85,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             Message(new[] { this }, methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             Message(Tree(), methodName, value, options);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 
         static void Message(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)
         {
@@ -149,19 +147,13 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public AudioSource audio => GetComponent<AudioSource>();
         public Collider collider => GetComponent<Collider>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
 
         public Component[] GetComponentsInChildren(Type type) =>
             gameObject.Tree().ConvertAll(go => go.GetComponent(type)).FindAll(c => c != null).ToArray();
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.SendMessage(methodName, value, options);
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             gameObject.BroadcastMessage(methodName, value, options);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObject.BroadcastMessage(methodName, null, options);

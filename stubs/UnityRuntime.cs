@@ -19,7 +19,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public enum KeyCode { None, Escape, LeftShift }
+    public enum KeyCode { Escape, LeftShift }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -46,7 +46,6 @@ namespace UnityEngine
         public static bool GetKey(string name) => held.Contains(Key(name));
         public static bool GetKey(KeyCode key) => GetKey(key.ToString());
         public static bool GetKeyDown(string name) => down.Contains(Key(name));
-        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
         public static bool GetKeyUp(string name) => up.Contains(Key(name));
         public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
         public static bool GetButton(string name) => GetKey(name);
@@ -163,7 +162,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -178,7 +176,7 @@ namespace UnityEngine
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
                         if (c is Collider col && col.Hit(origin, direction) is float t && t <= hitInfo.distance)
-                            hitInfo = new RaycastHit { collider = col, point = origin + direction * t, distance = t };
+                            hitInfo = new RaycastHit { collider = col, distance = t };
             return hitInfo.collider != null;
         }
 
