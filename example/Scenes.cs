@@ -160,7 +160,7 @@ public static class Scenes
         spawner.weapons = Guns.Select(name =>
         {
             GameObject pickup = Obj(name, "Weapon", position: new Vector3(10, 1.6f, 10));
-            pickup.AddComponent<gunRotater>().rotationSpeed = new Vector3(0, 2, 0);
+            pickup.AddComponent<gunRotater>().rotationSpeed = new Vector3(0, 60, 0);
             pickup.AddComponent<SphereCollider>().radius = 1;
             pickup.SetActive(false);
             return pickup;

@@ -105,7 +105,7 @@ public class NavigatorLeftEye : MonoBehaviour
                 NavCompass.width, NavCompass.height
             ), NavCompass
         );
-        Vector2 pivot = new Vector2(Screen.width / 4, Screen.height / 2);
+        Vector2 pivot = new Vector2(Screen.width / 4, (Sheight / 2f) * Screen.width / Swidth);
         // This is set after the background and compass are drawn, so only the enemy markers turn.
         GUIUtility.RotateAroundPivot(-transform.eulerAngles.y, pivot);
         // Enemy

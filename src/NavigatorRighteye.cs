@@ -103,7 +103,7 @@ public class NavigatorRighteye : MonoBehaviour
         );
         Vector2 pivot = new Vector2(
             (Screen.width * 0.75f),
-            (Screen.height / 2)
+            ((Sheight / 2f) * Screen.width / Swidth)
         );
         // This is set after the background and compass are drawn, so only the enemy markers turn.
         GUIUtility.RotateAroundPivot(-transform.eulerAngles.y, pivot);

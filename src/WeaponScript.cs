@@ -248,7 +248,7 @@ public class WeaponScript : MonoBehaviour
 
 		// Rects use GUI coordinates with y measured down from the top. That is why the touch y is
 		// flipped before the Contains checks.
-		touchZone = new Rect(Screen.width - 244 * ratio.x - 20, Screen.height - (243 * ratio.x), 244 * ratio.x, 243 * ratio.y);
+		touchZone = new Rect(Screen.width - 244 * ratio.x - 20, Screen.height - (243 * ratio.y), 244 * ratio.x, 243 * ratio.y);
 		//Второй Джойстик//
 		touchZone1 = new Rect(0, Screen.height - ((170 * ratio.y + 30) * 2), 187 * ratio.x, 170 * ratio.y);
 	}
@@ -286,7 +286,7 @@ public class WeaponScript : MonoBehaviour
 				if (touch1.phase == TouchPhase.Began)
 					Fire_Btn_down = true;
 			}
-			else
+			else if (lastFingerId == touch1.fingerId)
 				Fire_Btn_down = false;
 
 				// Fire_Btn stays true from the moment the tracked finger touches until it ends or
@@ -341,7 +341,7 @@ public class WeaponScript : MonoBehaviour
 				if (touch1.phase == TouchPhase.Began)
 					Reload_Btn_down = true;
 			}
-			else
+			else if (lastFingerId1 == touch1.fingerId)
 				Reload_Btn_down = false;
 
 				if (lastFingerId1 == touch1.fingerId)
@@ -484,8 +484,8 @@ public class WeaponScript : MonoBehaviour
 		
 		
 		
-			// For both guns this is gated on machineGun.clips, even when the shotgun is selected.
-			if ((Input.GetKeyDown("r")) && (isReload == false) && (machineGun.clips > 0))
+			// The reload is gated on the spare clips of the gun that is selected.
+			if ((Input.GetKeyDown("r")) && (isReload == false) && ((GunType == gunType.SHOTGUN ? ShotGun.clips : machineGun.clips) > 0))
 			{
 				if ((GunType == gunType.MACHINE_GUN) && (machineGun.bulletsLeft != machineGun.bulletsPerClip))
 				{
@@ -567,7 +567,7 @@ public class WeaponScript : MonoBehaviour
 			}
 
 
-			if ((Reload_Btn_down == true) && (isReload == false) && (machineGun.clips > 0))
+			if ((Reload_Btn_down == true) && (isReload == false) && ((GunType == gunType.SHOTGUN ? ShotGun.clips : machineGun.clips) > 0))
 			{
 				if ((GunType == gunType.MACHINE_GUN) && (machineGun.bulletsLeft != machineGun.bulletsPerClip))
 				{
@@ -789,15 +789,15 @@ public class WeaponScript : MonoBehaviour
 		// remain blocked until the weapon is deselected.
 		if (machineGun.clips > 0)
 		{
-			// difference is how many rounds the clip is short. clips is used as a count of spare
-			// rounds, not magazines. With 40 per clip, 10 left and clips 15, difference is 30, so
-			// the else branch adds all 15 and clips becomes 0.
+			// difference is how many rounds the clip is short. clips counts spare magazines: a
+			// reload spends one and fills the clip. With 40 per clip, 10 left and clips 15, the
+			// clip holds 40 again and clips becomes 14.
 			int difference = machineGun.bulletsPerClip - machineGun.bulletsLeft;
 			
-			if (machineGun.clips > difference)
+			if (machineGun.clips > 0)
 			{
 				
-				machineGun.clips -= difference;
+				machineGun.clips -= 1;
 				machineGun.bulletsLeft += difference;
 				
 			}
@@ -1148,10 +1148,10 @@ public class WeaponScript : MonoBehaviour
 		{
 			int difference = ShotGun.bulletsPerClip - ShotGun.bulletsLeft;
 
-			if (ShotGun.clips > difference)
+			if (ShotGun.clips > 0)
 			{
 
-				ShotGun.clips -= difference;
+				ShotGun.clips -= 1;
 				ShotGun.bulletsLeft += difference;
 
 			}
@@ -1210,6 +1210,7 @@ public class WeaponScript : MonoBehaviour
 		// so the first swing is always allowed.
 		if (Time.time > (knife.fireRate + lastShot))
 		{
+			lastShot = Time.time;
 			firePointSetup();
 
 			if (PlayerPrefs.GetInt("Sound", 1) == 1)
@@ -1221,14 +1222,13 @@ public class WeaponScript : MonoBehaviour
 
 			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
 			// The hit object is spawned after delayTime so it lines up with the swing animation.
-			// lastShot is set only after that delay.
+			// lastShot is set when the swing starts, so taps during that delay are refused.
 			yield return new WaitForSeconds(knife.delayTime);
 
 
 			Transform instantiatedProjectile = (Transform)Instantiate(knife.bullet, firePoint.position, firePoint.rotation);
 
 
-			lastShot = Time.time;
 		}
 
 	}
@@ -1259,6 +1259,7 @@ public class WeaponScript : MonoBehaviour
 		// The lerp factor is deltaTime divided by smoothTime, so a larger smoothTime gives a
 		// slower approach. A smoothTime of zero gives infinity.
 		transform.localPosition = Vector3.Lerp(transform.localPosition, currentPosition, Time.deltaTime / Aim.smoothTime);
+		Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, currentFov, Time.deltaTime / Aim.smoothTime);
 	}
 
 	//recoil
@@ -1334,7 +1335,7 @@ public class WeaponScript : MonoBehaviour
 		if (y2 < (-SmoothMovement.maxAmount))
 			y2 = -SmoothMovement.maxAmount;
 		
-		Vector3 pos = new Vector3(transform.localPosition.x, transform.localPosition.y + y, transform.localPosition.z + y2);
+		Vector3 pos = new Vector3(transform.localPosition.x, transform.localPosition.y + y, currentPosition.z + y2);
 		
 		transform.localPosition = Vector3.Lerp(transform.localPosition, pos, Time.deltaTime * SmoothMovement.Smooth);
 

@@ -12,7 +12,7 @@ public class gunRotater : MonoBehaviour {
  // Update is called once per frame
  public virtual void  Update ()
  {
- // Not scaled by deltaTime, so the spin speed follows frame rate.
- gameObject.transform.Rotate(rotationSpeed);
+ // Scaled by deltaTime, so rotationSpeed is in degrees a second.
+ gameObject.transform.Rotate(rotationSpeed * Time.deltaTime);
  }
 }

@@ -81,7 +81,7 @@ public class GameTests : Play
         Assert.True(gun.noBullets);
         Engine.Tilt(0, 90);
         Engine.Run(2);
-        Assert.Equal((15, 0), (gun.machineGun.bulletsLeft, gun.machineGun.clips));
+        Assert.Equal((40, 14), (gun.machineGun.bulletsLeft, gun.machineGun.clips));
         Assert.Contains("MachineGun_reloadSound", Engine.played);
         Assert.Equal(40, Clones("Bullet"));
         Assert.False(gun.machineGun.muzzleFlash.active || gun.machineGun.pointLight.enabled);
@@ -100,28 +100,34 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void ReloadCountsClipsAsSpareRounds()
+    public void ReloadSpendsOneClipOfTheSelectedGun()
     {
         Load("GamePlay");
         WeaponScript gun = Gun("MachineGun");
         Engine.Tilt(0, 90);
         Engine.Run(0.2f);
         gun.machineGun.bulletsLeft = 30;
+        Engine.Touch(5, TouchPhase.Began, 300, 500);
         Engine.Touch(1, TouchPhase.Began, 90, 320);
         Engine.Touch(1, TouchPhase.Ended, 90, 320);
         Assert.True(gun.isReload);
         Assert.Equal("Reloading", Look("MachineGun"));
         Engine.Run(1.1f);
-        Assert.Equal((40, 5), (gun.machineGun.bulletsLeft, gun.machineGun.clips));
-        gun.machineGun.bulletsLeft = 30;
+        Assert.Equal((40, 14), (gun.machineGun.bulletsLeft, gun.machineGun.clips));
+        Manager.SwitchWeapon("ShotGun");
+        Engine.Frame();
+        WeaponScript shotgun = Gun("ShotGun");
+        shotgun.ShotGun.bulletsLeft = 30;
+        shotgun.ShotGun.clips = 0;
         Engine.Touch(2, TouchPhase.Began, 90, 320);
-        Engine.Run(1.1f);
-        Assert.Equal((35, 0), (gun.machineGun.bulletsLeft, gun.machineGun.clips));
-        Assert.False(gun.isReload);
+        Assert.False(shotgun.isReload);
+        Engine.Hold("r");
+        shotgun.Fire_Btn_Pc();
+        Assert.False(shotgun.isReload);
     }
 
     [Fact]
-    public void TouchFireButtonFiresWhileHeld()
+    public void TouchFireButtonFiresWhileHeldOrTappedAndAimingZooms()
     {
         Load("GamePlay");
         WeaponScript gun = Gun("MachineGun");
@@ -135,6 +141,14 @@ public class GameTests : Play
         Engine.Touch(0, TouchPhase.Ended, 1100, 100);
         Engine.Run(0.5f);
         Assert.InRange(left - gun.machineGun.bulletsLeft, 0, 1);
+        Manager.SwitchWeapon("ShotGun");
+        Engine.Frame();
+        Engine.Touch(5, TouchPhase.Began, 300, 500);
+        Engine.Touch(0, TouchPhase.Began, 1100, 100);
+        Assert.Equal(39, Gun("ShotGun").ShotGun.bulletsLeft);
+        Gun("ShotGun").aimed = true;
+        Engine.Run(1);
+        Assert.InRange(Camera.main.fieldOfView, 45, 59);
     }
 
     [Fact]
@@ -174,6 +188,7 @@ public class GameTests : Play
         Engine.Run(1);
         Assert.Equal(4, player.transform.position.z, 1);
         Assert.NotEqual(rest.y, sway.localPosition.y);
+        Assert.InRange(Gun("MachineGun").transform.localPosition.z, -0.5f, 0);
         Engine.Hold("left shift");
         Engine.Run(1);
         Assert.True(Find<FPScontroller>().Running);

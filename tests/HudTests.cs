@@ -153,6 +153,9 @@ public class HudTests : Play
         Engine.Tilt(0, 90);
         Engine.Frame();
         Assert.Equal(new[] { (162f, 392f), (802f, 392f) }, Markers());
+        Screen.height = 720;
+        Engine.Frame();
+        Assert.Equal(new[] { (162f, 392f), (802f, 392f) }, Markers());
         Engine.Run(5);
         Assert.Equal(4, Count("Navtexture"));
     }
