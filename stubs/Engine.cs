@@ -36,7 +36,8 @@ namespace UnityEngine
         {
             scenes.Clear(); objects.Clear(); routines.Clear(); drawn.Clear(); log.Clear(); played.Clear();
             PlayerPrefs.values.Clear();
-            Input.held.Clear(); Input.axes.Clear(); Input.touchList.Clear();
+            Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); Input.axes.Clear(); Input.touchList.Clear();
+            click = null;
             Input.gyro = new Gyroscope();
             SystemInfo.supportsGyroscope = true;
             Screen.width = 1280; Screen.height = 800;
