@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 using GUI = UnityEngine.GUI;
 
 [Serializable]
@@ -47,7 +46,7 @@ public class GUIDE : MonoBehaviour
 
     public static void AutoResize(int screenWidth, int screenHeight)
     {
-        Vector2 vector2 = new Vector2(Screen.width / UnityBuiltins.parseFloat(screenWidth), Screen.height / UnityBuiltins.parseFloat(screenHeight));
+        Vector2 vector2 = new Vector2(Screen.width / (float)screenWidth, Screen.height / (float)screenHeight);
         GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(vector2.x, vector2.y, 1f));
     }
 

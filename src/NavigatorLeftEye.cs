@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class NavigatorLeftEye : MonoBehaviour
@@ -75,8 +74,8 @@ public class NavigatorLeftEye : MonoBehaviour
     public static void AutoResize(int screenWidth, int screenHeight)
     {
         Vector2 vector = new Vector2(
-            (Screen.width / UnityBuiltins.parseFloat(screenWidth)), 
-            (Screen.height / UnityBuiltins.parseFloat(screenHeight))
+            (Screen.width / (float)screenWidth), 
+            (Screen.height / (float)screenHeight)
         );
         // Both axes scale by the width ratio, which keeps textures in proportion.
         GUI.matrix = Matrix4x4.TRS(
