@@ -46,8 +46,8 @@ public class GUIDE : MonoBehaviour
 
     public static void AutoResize(int screenWidth, int screenHeight)
     {
-        Vector2 vector2 = new Vector2(Screen.width / (float)screenWidth, Screen.height / (float)screenHeight);
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(vector2.x, vector2.y, 1f));
+        Vector2 ratio = new Vector2(Screen.width / (float)screenWidth, Screen.height / (float)screenHeight);
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(ratio.x, ratio.y, 1f));
     }
 
     public virtual void Main()

@@ -30,36 +30,32 @@ public class NavigatorRighteye : MonoBehaviour
     /// </summary>
     public virtual Vector2 ConvertToNavPosition(Vector3 pos)
     {
-        Vector2 vector;
-        vector = default(Vector2);
-        vector.x = (
+        Vector2 navPosition = default(Vector2);
+        navPosition.x = (
             inposition.x + 
             (pos.x - (transform.position.x))
         );
         // GUI y grows downward, so a larger world z gives a smaller y.
-        vector.y = (
+        navPosition.y = (
             inposition.y - 
             (pos.z - (transform.position.z))
         );
-        Vector2 vector2 = vector - inposition;
-        float s = Vector2.Distance(vector, inposition);
-        Vector2 toPos;
-        toPos = default(Vector2);
-        Vector2 vector3 = vector2.normalized;
-        toPos = (inposition + vector3 * Radious);
+        Vector2 offset = navPosition - inposition;
+        Vector2 direction = offset.normalized;
+        Vector2 toPos = (inposition + direction * Radious);
         return toPos;
     }
     public virtual void DrawNav(GameObject[] enemylists, Texture2D navtexture)
     {
         for (int i = 0; i < enemylists.Length; i++)
         {
-            Vector2 vector = ConvertToNavPosition(
+            Vector2 navPosition = ConvertToNavPosition(
                 enemylists[i].transform.position
             );
             GUI.DrawTexture(
                 new Rect(
-                    vector.x - (navtexture.width / 2), 
-                    vector.y - (navtexture.height / 2), 
+                    navPosition.x - (navtexture.width / 2), 
+                    navPosition.y - (navtexture.height / 2), 
                     navtexture.width, 
                     navtexture.height
                 ), navtexture
@@ -69,14 +65,14 @@ public class NavigatorRighteye : MonoBehaviour
 
     public static void AutoResize(int screenWidth, int screenHeight)
     {
-        Vector2 vector = new Vector2(
+        Vector2 ratio = new Vector2(
             (Screen.width / (float)screenWidth),
             (Screen.height / (float)screenHeight)
         );
         // Both axes scale by the width ratio, which keeps textures in proportion.
         GUI.matrix = Matrix4x4.TRS(
             Vector3.zero, Quaternion.identity, new Vector3(
-                vector.x, vector.x, 1f
+                ratio.x, ratio.x, 1f
             )
         );
     }
