@@ -6,8 +6,8 @@ public class ZpmbieSpawnPoint : MonoBehaviour {
  public GameObject[] obj;
  public float Delay;
  private float timer;
- private int rand;
- private int s;
+ private int enemyIndex;
+ private int spawnIndex;
  //spawn point......
  public GameObject[] spawn_point;
  // Use this for initialization
@@ -22,25 +22,25 @@ public class ZpmbieSpawnPoint : MonoBehaviour {
  // Update is called once per frame
  public virtual void  Update ()
  {
- GameObject[] t = GameObject.FindGameObjectsWithTag("Enemy");
+ GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
  if(timer > 0)
  timer -= Time.deltaTime;
  else
  {
- // Spawns only while fewer than 6 objects tagged Enemy exist. rand cycles through obj in order.
- if(t.Length <6)
+ // Spawns only while fewer than 6 objects tagged Enemy exist. enemyIndex cycles through obj in order.
+ if(enemies.Length <6)
  {
  timer = Delay;
- if(rand <= 12)
- Instantiate(obj[rand],transform.position,obj[rand].transform.rotation);
- if(rand < obj.Length-1)
- rand++;
+ if(enemyIndex <= 12)
+ Instantiate(obj[enemyIndex],transform.position,obj[enemyIndex].transform.rotation);
+ if(enemyIndex < obj.Length-1)
+ enemyIndex++;
  else
- rand = 0;
- if(s < spawn_point.Length-1)
- s++;
+ enemyIndex = 0;
+ if(spawnIndex < spawn_point.Length-1)
+ spawnIndex++;
  else
- s = 0;
+ spawnIndex = 0;
  }
  }
  }
