@@ -66,7 +66,7 @@ public class PowerBar : MonoBehaviour
  public int Total_A=0;
  public GameObject bg_sound;
  private int rescued_;
- private int Killed_;
+ private int cash_;
  public int Kill_Limit;
  public int rescue_limit;
  public bool gameEnd;
@@ -89,9 +89,9 @@ public class PowerBar : MonoBehaviour
  {
  P1_power=1f;
  Screen.sleepTimeout=SleepTimeout.NeverSleep;
- // Killed_ starts from the saved cash, so kills add to the stored total instead of restarting from
+ // cash_ starts from the saved cash, so kills add to the stored total instead of restarting from
  // zero.
- Killed_ = PlayerPrefs.GetInt("Cash",0);
+ cash_ = PlayerPrefs.GetInt("Cash",0);
  p1_pos=-1280;
  p2_pos=1280;
  vs_pos=-800;
@@ -139,9 +139,9 @@ public class PowerBar : MonoBehaviour
  {
  // Each kill is worth 5 cash and also counts toward rescued_. Cash is saved at once so it survives
  // a quit.
- Killed_ += 5;
+ cash_ += 5;
  rescued_ +=1;
- PlayerPrefs.SetInt("Cash",Killed_);
+ PlayerPrefs.SetInt("Cash",cash_);
  }
  //AD...
 
