@@ -260,10 +260,7 @@ public class WeaponScript : MonoBehaviour
 		foreach (Touch touch1 in Input.touches)
 		{
 			bool MobileTouch = false;
-			Vector2 position;
-			position = new Vector2();
-
-			position = touch1.position;
+			Vector2 position = touch1.position;
 			// Touch positions have their origin at the bottom-left, while touchZone has its origin
 			// at the top-left.
 			position.y = Screen.height - position.y;
@@ -272,7 +269,7 @@ public class WeaponScript : MonoBehaviour
 
 			// A finger is tracked only once. A tap that arrives while tapTimeWindow is still open
 			// increments tapCount; otherwise the count restarts at 1.
-			if (touchZone.Contains(position) && (lastFingerId == -1 || lastFingerId != touch1.fingerId))
+			if (MobileTouch && (lastFingerId == -1 || lastFingerId != touch1.fingerId))
 			{
 				lastFingerId = touch1.fingerId;
 				if (tapTimeWindow > 0)
@@ -318,10 +315,7 @@ public class WeaponScript : MonoBehaviour
 		foreach (Touch touch1 in Input.touches)
 		{
 			bool MobileTouch = false;
-			Vector2 position;
-			position = new Vector2();
-
-			position = touch1.position;
+			Vector2 position = touch1.position;
 			position.y = Screen.height - position.y;
 			if (touchZone1.Contains(position))
 				MobileTouch = true;
@@ -669,14 +663,12 @@ public class WeaponScript : MonoBehaviour
 		// is restored afterwards, so the offsets do not accumulate.
 		firePoint.rotation = Quaternion.Euler(UnityEngine.Random.insideUnitSphere * errorAngle) * transform.rotation;
 		
-		object instantiatedProjectile = null;
-		
 		if (!aimed)
-			instantiatedProjectile = (Transform)Instantiate(machineGun.bullet, firePoint.position, firePoint.rotation);
+			Instantiate(machineGun.bullet, firePoint.position, firePoint.rotation);
 		else
 		{
 			Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
-			instantiatedProjectile = (Transform)Instantiate(machineGun.bullet, pos, firePoint.rotation);
+			Instantiate(machineGun.bullet, pos, firePoint.rotation);
 		}
 		
 		firePoint.rotation = oldRotation;
@@ -909,14 +901,11 @@ public class WeaponScript : MonoBehaviour
 		Rigidbody instantiatedProjectile = (Rigidbody)Instantiate(grenadeLauncher.projectile, firePoint.position, firePoint.rotation);
 		instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, 0, grenadeLauncher.initialSpeed));
 		
-		Collider c = null;
-		
 		// Every collider under this object's root is ignored, so the grenade cannot hit the player
 		// who fired it.
 		foreach (Collider currentCollider  in   transform.root.GetComponentsInChildren(typeof(Collider)))
 		{
-			c = currentCollider;
-			Physics.IgnoreCollision(instantiatedProjectile.collider, c);
+			Physics.IgnoreCollision(instantiatedProjectile.collider, currentCollider);
 		}
 		
 		
@@ -1074,7 +1063,7 @@ public class WeaponScript : MonoBehaviour
 		for (int i = 0; i < ShotGun.fractions; i++)
 		{
 			firePoint.rotation = Quaternion.Euler(UnityEngine.Random.insideUnitSphere * ShotGun.errorAngle) * transform.rotation;
-			Transform instantiatedProjectile = (Transform)Instantiate(ShotGun.bullet, firePoint.position, firePoint.rotation);
+			Instantiate(ShotGun.bullet, firePoint.position, firePoint.rotation);
 		}
 
 		firePoint.rotation = oldRotation;
@@ -1226,7 +1215,7 @@ public class WeaponScript : MonoBehaviour
 			yield return new WaitForSeconds(knife.delayTime);
 
 
-			Transform instantiatedProjectile = (Transform)Instantiate(knife.bullet, firePoint.position, firePoint.rotation);
+			Instantiate(knife.bullet, firePoint.position, firePoint.rotation);
 
 
 		}
@@ -1278,10 +1267,8 @@ public class WeaponScript : MonoBehaviour
 		float y1 = Input.GetAxis("Mouse Y");
 
 
-		float valx;
-		valx = 0.0f;
-		float valy;
-		valy = 0.0f;
+		float valx = 0.0f;
+		float valy = 0.0f;
 		if (Mathf.Abs(x1) > 0.1f)
 		{
 			// This branch runs only for negative input, because values inside plus or minus 0.1
@@ -1315,8 +1302,7 @@ public class WeaponScript : MonoBehaviour
 	public virtual void SmoothMove()
 	{
 		float y1 = 0f;                  //Вертикальная скорость
-		float y;
-		y = 0.0f;
+		float y = 0.0f;
 		float y2 = -Input.GetAxis("Vertical");                  //Горизонтальная скорость
 		
 		// y1 is fixed at zero, so these two vertical branches never change y.
