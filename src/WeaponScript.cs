@@ -155,7 +155,7 @@ public class WeaponScript : MonoBehaviour
 	public SmoothMov SmoothMovement;
 	
 	
-	private Vector3 DefaultPos = new Vector3(0, 0, 0);
+	private Vector3 DefaultPos = Vector3.zero;
 
 	[Serializable]
 	public class cameraRecoil

@@ -15,7 +15,7 @@ public bool load_bool=false;
  // Use this for initialization
  public virtual void  Start ()
  {
- iTween.MoveTo(guns[next],new Vector3(0,0,0),2);
+ iTween.MoveTo(guns[next],Vector3.zero,2);
  // Gun 0 is marked equipped every time the shop opens.
  PlayerPrefs.SetInt("GUN"+0,2);
  if(PlayerPrefs.GetInt("Music",1) ==1)
@@ -44,7 +44,7 @@ public bool load_bool=false;
  // The old gun slides to x=20 and the new one to 0 over 2 s. Amount must be as long as guns.
  iTween.MoveTo(guns[next],new Vector3(20,0,0),2);
  next--;
- iTween.MoveTo(guns[next],new Vector3(0,0,0),2);
+ iTween.MoveTo(guns[next],Vector3.zero,2);
  }
  
  if(next<guns.Length-1)
@@ -52,7 +52,7 @@ public bool load_bool=false;
  {
  iTween.MoveTo(guns[next],new Vector3(-20,0,0),2);
  next++;
- iTween.MoveTo(guns[next],new Vector3(0,0,0),2);
+ iTween.MoveTo(guns[next],Vector3.zero,2);
  }
  GUI.Label(new Rect(35,35,96,86),""+(PlayerPrefs.GetInt("Cash",0)),cash_);
  GUI.Label(new Rect(Swidth/2 - 96/2,Sheight-86- 106,96,86),"WEAPON: "+guns[next].name,gunName);
