@@ -40,7 +40,7 @@ public class GUIDE : MonoBehaviour
         if (index <= 12)
             GUI.DrawTexture(new Rect(20f, 250f, Hint_Tex[index].width, Hint_Tex[index].height), Hint_Tex[index]);
         // The combo image is drawn only with the last hint.
-        if (index == 12 && index <= 12)
+        if (index == 12)
             GUI.DrawTexture(new Rect(295f, 350f, combo_Tex.width, combo_Tex.height), combo_Tex);
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//The aim button's joystick; nothing calls it yet
+//The aim button's joystick; no script calls it
 [System.Serializable]
 public class JoystickSingle : MonoBehaviour {
 }
